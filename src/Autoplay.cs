@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 
 namespace BasicXNAProject
 {
@@ -63,11 +62,13 @@ namespace BasicXNAProject
 
         public void Play()
         {
-            // If Play3D throws, mEffectInstance stays null; Update and Destroy then do nothing and
-            // IsFinished reports true, so the manager drops this entry on its next update.
+            // If creating or playing the instance throws, mEffectInstance is null or stopped, so
+            // IsFinished reports true and the manager drops this entry on its next update.
             try
             {
-                mEffectInstance = mAutoPlaySetting.mSoundEffect.Play3D(mListener, mEmitter);
+                mEffectInstance = mAutoPlaySetting.mSoundEffect.CreateInstance();
+                mEffectInstance.Apply3D(mListener, mEmitter);
+                mEffectInstance.Play();
             }
             catch (Exception error)
             { 

@@ -34,26 +34,18 @@ public class FrameRateCounter : DrawableGameComponent
     /// <summary>
     /// Loads graphics content for this game component.
     /// </summary>
-    protected override void LoadGraphicsContent( bool loadAllContent )
+    protected override void LoadContent()
     {
-        // LoadGraphicsContent and UnloadGraphicsContent are XNA 1.0 overrides. In XNA 3.1 the base
-        // LoadContent still calls them with true, so spriteBatch still gets created.
-        if ( loadAllContent )
-        {
-            // Create the sprite batch
-            spriteBatch = new SpriteBatch( GraphicsDevice );
-        }
+        // Create the sprite batch
+        spriteBatch = new SpriteBatch( GraphicsDevice );
     }
 
     /// <summary>
     /// Unloads graphics content for this game component.
     /// </summary>
-    protected override void UnloadGraphicsContent( bool unloadAllContent )
+    protected override void UnloadContent()
     {
-        if ( unloadAllContent )
-        {
-            content.Unload();
-        }
+        content.Unload();
     }
 
     #region Update and Draw

@@ -96,11 +96,11 @@ namespace BasicXNAProject
             mRenderObjects.StartLoad();
             mMenu.LoadContent();
 
-            // All three buffers match the back buffer's size and format, so the resolved frame can
-            // be drawn 1:1 through the ripple effect.
-            mResolveTex = new ResolveTexture2D(mGraphics.GraphicsDevice, mGraphics.GraphicsDevice.PresentationParameters.BackBufferWidth, mGraphics.GraphicsDevice.PresentationParameters.BackBufferHeight, 1, mGraphics.GraphicsDevice.PresentationParameters.BackBufferFormat);
+            // All three buffers match the back buffer's size and format, so the frame drawn into
+            // mResolveTex can be drawn 1:1 through the ripple effect.
+            mResolveTex = new RenderTarget2D(mGraphics.GraphicsDevice, mGraphics.GraphicsDevice.PresentationParameters.BackBufferWidth, mGraphics.GraphicsDevice.PresentationParameters.BackBufferHeight, false, mGraphics.GraphicsDevice.PresentationParameters.BackBufferFormat, DepthFormat.None);
             mRippleNormalTex = new Texture2D(mGraphics.GraphicsDevice, mGraphics.GraphicsDevice.PresentationParameters.BackBufferWidth, mGraphics.GraphicsDevice.PresentationParameters.BackBufferHeight);
-            mRippleNormalTarget = new RenderTarget2D(mGraphics.GraphicsDevice, mGraphics.GraphicsDevice.PresentationParameters.BackBufferWidth, mGraphics.GraphicsDevice.PresentationParameters.BackBufferHeight, 1, mGraphics.GraphicsDevice.PresentationParameters.BackBufferFormat);
+            mRippleNormalTarget = new RenderTarget2D(mGraphics.GraphicsDevice, mGraphics.GraphicsDevice.PresentationParameters.BackBufferWidth, mGraphics.GraphicsDevice.PresentationParameters.BackBufferHeight, false, mGraphics.GraphicsDevice.PresentationParameters.BackBufferFormat, DepthFormat.None);
         }
 
         public void StartGame()
@@ -351,7 +351,8 @@ namespace BasicXNAProject
             UpdatePhysics(timeStep);
 
             // Pads 0 to 3 are each checked so that any connected controller can choose a scene.
-            // The keyboard keys are tested inside the same loop.
+            // The keyboard keys are tested inside the same loop; Space and P only at index 0, so
+            // that one key press acts once.
             for (int index = 0; index < 4; index++)
             {
                 // Scene selection is locked out only once a trial has timed out. A full version
@@ -403,7 +404,7 @@ namespace BasicXNAProject
 
                 // Back or Space toggles the help overlay. After a trial timeout it quits instead,
                 // which matches the "Quit" label drawn in that state.
-                if (mInputController.wasKeyboardButtonPressed(Keys.Space) || mInputController.wasButtonPressed(XNAInputController.XNAInputData.InputDataButtons.BUTTON_BACK, index))
+                if ((index == 0 && mInputController.wasKeyboardButtonPressed(Keys.Space)) || mInputController.wasButtonPressed(XNAInputController.XNAInputData.InputDataButtons.BUTTON_BACK, index))
                 {
                     if ((Guide.IsTrialMode) && (mTimedout))
                     {
@@ -418,7 +419,7 @@ namespace BasicXNAProject
                 // Purchase is only offered in trial mode. The Marketplace opens only for a gamer
                 // signed in to Live on the pad that pressed Start; otherwise that pad gets an
                 // error box.
-                if (mInputController.wasKeyboardButtonPressed(Keys.P) || mInputController.wasButtonPressed(XNAInputController.XNAInputData.InputDataButtons.BUTTON_START, index))
+                if ((index == 0 && mInputController.wasKeyboardButtonPressed(Keys.P)) || mInputController.wasButtonPressed(XNAInputController.XNAInputData.InputDataButtons.BUTTON_START, index))
                 {
                     try
                     {
@@ -497,6 +498,12 @@ namespace BasicXNAProject
         protected override void Draw(GameTime gameTime)
         {
             float timeStep = (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+            // The slideshow is drawn into mResolveTex, which ApplyPostProcess redraws through the
+            // ripple effect.
+            if (mRenderObjects.mEffectRipple != null)
+            {
+                GraphicsDevice.SetRenderTarget(mResolveTex);
+            }
             GraphicsDevice.Clear(Color.Black);
 
             DrawAdditive(timeStep);
@@ -523,7 +530,7 @@ namespace BasicXNAProject
 
         private void DrawAdditive(float timeStep)
         {
-            mSpriteBatch.Begin(SpriteBlendMode.Additive);
+            mSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             mSpriteBatch.End();
         }
@@ -666,7 +673,8 @@ namespace BasicXNAProject
         /// </summary>
         private void DrawButtons()
         {
-            mSpriteBatch.Begin();
+            // Straight alpha, since the buttons and text fade by lowering Color.A alone.
+            mSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             int lButtonOffset = 100;
             if (mLoadContentComplete)
@@ -889,7 +897,7 @@ namespace BasicXNAProject
 
         RenderTarget2D mRippleNormalTarget;
 
-        ResolveTexture2D mResolveTex;
+        RenderTarget2D mResolveTex;
         Texture2D mRippleNormalTex;
         /// <summary>
         /// Full-screen ripple pass. It is skipped entirely when the effect did not load, and the
@@ -902,38 +910,28 @@ namespace BasicXNAProject
                 return;
             }
 
-            // Copy the finished frame out first. The clear below would otherwise destroy it before
-            // it could be redrawn through the effect.
-            GraphicsDevice.ResolveBackBuffer(mResolveTex);
-
-            GraphicsDevice.SetRenderTarget(0, mRippleNormalTarget);
+            // The finished frame is already in mResolveTex, which Draw set before drawing it.
+            GraphicsDevice.SetRenderTarget(mRippleNormalTarget);
 
             // (0.5, 0.5, 1.0) encodes the flat normal (0, 0, 1), so with nothing drawn into this
             // target the ripple adds no distortion.
             GraphicsDevice.Clear(new Color(0.5f, 0.5f, 1.0f));
 
-            GraphicsDevice.SetRenderTarget(0, null);
-            // GetTexture is only valid after the target has been unset from the device. The back
-            // buffer is then cleared to black before the resolved frame is redrawn.
-            mRippleNormalTex = mRippleNormalTarget.GetTexture();
+            GraphicsDevice.SetRenderTarget(null);
+            // The target is a texture once it has been unset from the device. The back buffer is
+            // then cleared to black before the captured frame is redrawn.
+            mRippleNormalTex = mRippleNormalTarget;
             GraphicsDevice.Clear(Color.Black);
 
             mRenderObjects.mEffectRipple.Parameters["xNormalTexture"].SetValue(mRippleNormalTex);
 
-            // SaveStateMode.None with the effect begun after SpriteBatch.Begin lets the ripple
-            // pass's shader replace SpriteBatch's own for the deferred draw. The effect must stay
-            // active until SpriteBatch.End flushes it, which is why the pass and effect end only
-            // after that.
-            mSpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            // The effect passed to Begin replaces SpriteBatch's own pixel shader for the deferred
+            // draw, which SpriteBatch.End flushes.
+            mSpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, mRenderObjects.mEffectRipple);
 
-            mRenderObjects.mEffectRipple.Begin();
-            mRenderObjects.mEffectRipple.CurrentTechnique.Passes[0].Begin();
             mSpriteBatch.Draw(mResolveTex, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0);
 
             mSpriteBatch.End();
-
-            mRenderObjects.mEffectRipple.CurrentTechnique.Passes[0].End();
-            mRenderObjects.mEffectRipple.End();
         }
 
         /// <summary>

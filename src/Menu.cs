@@ -116,7 +116,7 @@ namespace BasicXNAProject
         {
             // A single white pixel that SpriteBatch stretches to any rectangle and tints, so one
             // texture serves for the bars and the full-screen fade.
-            mOverlayTexture = new Texture2D( mGame.GraphicsDevice, 1, 1, 1, TextureUsage.None, SurfaceFormat.Color );
+            mOverlayTexture = new Texture2D( mGame.GraphicsDevice, 1, 1, false, SurfaceFormat.Color );
             mOverlayTexture.SetData( new Color[] { Color.White } );
 
             // Starts the tip just past the right edge, so it scrolls in from off-screen.
@@ -375,7 +375,8 @@ namespace BasicXNAProject
             // Draws for 3 seconds after disabling, though the fade-out only lasts 0.3 seconds.
             if ( mTimeInactive <= 3.0f )
             {
-                mGame.mSpriteBatch.Begin();
+                // Straight alpha, since the text fades by lowering Color.A alone.
+                mGame.mSpriteBatch.Begin( SpriteSortMode.Deferred, BlendState.NonPremultiplied );
 
                 // Fades in over 0.3 seconds. At 0.15 seconds active the fraction is 0.5 and the
                 // alpha is 127.

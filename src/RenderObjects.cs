@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using System.Threading;
 
 namespace BasicXNAProject
@@ -144,7 +143,9 @@ namespace BasicXNAProject
         {
             // Pins this thread to hardware thread 5 on the Xbox 360, which is the highest index
             // that SetProcessorAffinity accepts.
+#if XBOX
             mLoadingThread.SetProcessorAffinity(new int[] {5});
+#endif
             ThreadTimer tmpTimer = new ThreadTimer();
 
             TimerCallback timerDelegate = new TimerCallback(LoadThreadTick);
