@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -212,6 +213,10 @@ namespace BasicXNAProject.Tests
         {
             mGame.Dispose();
             SetKeys();
+            // Disposing a game shuts OpenAL down but leaves it marked initialised, so that the
+            // next game in this process would get no sound.
+            FieldInfo lSoundState = typeof(SoundEffect).GetField("_systemState", kAll);
+            lSoundState.SetValue(null, Enum.ToObject(lSoundState.FieldType, 0));
         }
 
         /// <summary>

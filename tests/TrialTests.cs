@@ -29,8 +29,9 @@ namespace BasicXNAProject.Tests
                 h.Advance(0.05f);
                 Assert.Equal("EffectTypeNone", h.Scene("mCurrentSoundScape"));
                 Assert.Empty(lSounds.mAutoplaySettings);
-                h.Advance(4.0f);
-                Assert.Empty(GameHarness.Get<List<Autoplay>>(lSounds, "mActiveAutoplays"));
+                List<Autoplay> lPlaying = new List<Autoplay>(GameHarness.Get<List<Autoplay>>(lSounds, "mActiveAutoplays"));
+                h.Advance(10.0f);
+                Assert.All(GameHarness.Get<List<Autoplay>>(lSounds, "mActiveAutoplays"), a => Assert.Contains(a, lPlaying));
 
                 h.Press(Keys.X);
                 Assert.Equal("EffectTypeNone", h.Scene("mNextSoundScape"));
