@@ -79,13 +79,18 @@ namespace BasicXNAProject.Tests
                 lSprite.Update(0.35f);
                 Assert.Equal(0, lFrame());
 
-                // A new name restarts; fall holds on its last frame.
-                lSprite.setAnimation("fall");
-                Assert.Equal(0, lFrame());
-                lSprite.Update(0.12f);
-                lSprite.Update(0.12f);
-                lSprite.Update(0.12f);
+                lSprite.Update(0.05f);
                 Assert.Equal(1, lFrame());
+
+                // A new name restarts frame and timer; fall holds on its last frame.
+                lSprite.setAnimation("fall");
+                lSprite.Update(0.05f);
+                Assert.Equal(0, lFrame());
+                for (int i = 0; i < 3; i++)
+                {
+                    lSprite.Update(0.12f);
+                    Assert.Equal(1, lFrame());
+                }
 
                 // The current name or an unknown one changes nothing.
                 lSprite.setAnimation("fall");

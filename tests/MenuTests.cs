@@ -8,13 +8,25 @@ namespace BasicXNAProject.Tests
     public class MenuTests
     {
         /// <summary>
-        /// Leaves pad 0's button down now and up before, as XNAInputController.Update would after
-        /// a press. The menus read it until the game's next update.
+        /// Leaves pad 0's button down now and the other button down before, as
+        /// XNAInputController.Update would. The menus read it until the game's next update.
         /// </summary>
-        static void PressPad(GameHarness h, Buttons button)
+        static void PressPad(GameHarness h, Buttons button, Buttons before = Buttons.None)
         {
-            GameHarness.Get<GamePadState[]>(h.mGame.mInputController, "maPreviousPadStates")[0] = new GamePadState();
+            GameHarness.Get<GamePadState[]>(h.mGame.mInputController, "maPreviousPadStates")[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, before);
             GameHarness.Get<GamePadState[]>(h.mGame.mInputController, "maPadStates")[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, button);
+        }
+
+        /// <summary>
+        /// The menu drawn over a cleared back buffer.
+        /// </summary>
+        static Color[] Draw(GameHarness h, Menu menu, Color background)
+        {
+            h.mGame.GraphicsDevice.Clear(background);
+            menu.Draw();
+            Color[] lFrame = new Color[1280 * 768];
+            h.mGame.GraphicsDevice.GetBackBufferData(lFrame);
+            return lFrame;
         }
 
         [Fact]
@@ -23,15 +35,18 @@ namespace BasicXNAProject.Tests
             GameThread.RunGame(h =>
             {
                 Menu lMenu = new Menu(h.mGame, "Title", false);
+                lMenu.LoadContent();
                 int lCalls = 0;
                 lMenu.FadeToBlack(1.0f, () => lCalls++);
 
                 lMenu.Update(0.6f);
                 Assert.Equal(0.6f, lMenu.mFadeToBlackTimer, 3);
                 Assert.Equal(0, lCalls);
+                GameHarness.AssertColor(new Color(102, 102, 102), Draw(h, lMenu, Color.White)[0]);
                 lMenu.Update(0.6f);
                 Assert.Equal(1.0f, lMenu.mFadeToBlackTimer);
                 Assert.Equal(1, lCalls);
+                GameHarness.AssertColor(Color.Black, Draw(h, lMenu, Color.White)[0]);
                 Assert.False(lMenu.mFadingToBlack);
                 Assert.True(lMenu.mFadingFromBlack);
 
@@ -52,6 +67,7 @@ namespace BasicXNAProject.Tests
                 foreach (bool lHorizontal in new[] { false, true })
                 {
                     Menu lMenu = new Menu(h.mGame, "Title", lHorizontal);
+                    lMenu.LoadContent();
                     lMenu.addSimpleMenuItem("One");
                     lMenu.addSimpleMenuItem("Two");
                     lMenu.addSimpleMenuItem("Three");
@@ -74,10 +90,18 @@ namespace BasicXNAProject.Tests
                     lMenu.Update(0.05f);
                     Assert.Equal(lHorizontal ? 2 : 0, GameHarness.Get<int>(lMenu, "mSelectedItemIndex"));
 
+                    // A held B is no new press.
+                    PressPad(h, Buttons.B, Buttons.B);
+                    lMenu.Update(0.05f);
+                    Assert.Equal(0, lBacks);
                     PressPad(h, Buttons.B);
                     lMenu.Update(0.05f);
                     Assert.Equal(1, lBacks);
                     Assert.False(lMenu.mEnabled);
+
+                    // Once closed, its red title and items fade out of the frame over 0.3 s.
+                    lMenu.Update(0.35f);
+                    Assert.DoesNotContain(Draw(h, lMenu, Color.Black), c => c.R > 8);
                 }
             });
         }

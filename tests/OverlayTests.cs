@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -13,18 +14,26 @@ namespace BasicXNAProject.Tests
                 h.Advance(1.0f);
                 Assert.Equal(1.0f, h.Get<float>("mButtonInfoTimer"));
 
-                h.Press(Keys.Space);
+                // Held for four updates, it is still one press.
+                GameHarness.SetKeys(Keys.Space);
+                h.Advance(0.2f);
+                GameHarness.SetKeys();
                 Assert.False(h.Get<bool>("mButtonInfoActive"));
-                Assert.InRange(h.Get<float>("mButtonInfoTimer"), 0.89f, 0.91f);
-                h.Advance(0.4f);
+                Assert.InRange(h.Get<float>("mButtonInfoTimer"), 0.79f, 0.81f);
+                h.Advance(0.3f);
                 Assert.InRange(h.Get<float>("mButtonInfoTimer"), 0.49f, 0.51f);
                 h.Advance(0.6f);
                 Assert.Equal(0.0f, h.Get<float>("mButtonInfoTimer"));
+                // Faded out, the A button square is gone from the frame.
+                Color[] lButton = new Color[h.mGame.mRenderObjects.mXboxButtonA.Width * h.mGame.mRenderObjects.mXboxButtonA.Height];
+                h.mGame.mRenderObjects.mXboxButtonA.GetData(lButton);
+                GameHarness.AssertColor(Color.Black, h.Pixel(h.Capture(), 640, 484));
 
                 h.Press(Keys.Space);
                 Assert.True(h.Get<bool>("mButtonInfoActive"));
                 h.Advance(1.0f);
                 Assert.Equal(1.0f, h.Get<float>("mButtonInfoTimer"));
+                GameHarness.AssertColor(lButton[0], h.Pixel(h.Capture(), 640, 484));
             });
         }
     }

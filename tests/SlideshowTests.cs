@@ -8,13 +8,19 @@ namespace BasicXNAProject.Tests
     public class SlideshowTests
     {
         /// <summary>
-        /// The credit line in the bottom strip, once the fade back in has ended.
+        /// The width of the credit line's text in the bottom strip, once the fade back in has ended.
         /// </summary>
-        static Color[] Credit(GameHarness h)
+        static int CreditWidth(GameHarness h)
         {
             h.AdvanceUntil(() => !h.mMenu.mFadingFromBlack, 3);
             Color[] lFrame = h.Capture();
-            return Enumerable.Range(680, 40).SelectMany(y => lFrame.Skip(y * 1280 + 300).Take(680)).ToArray();
+            int[] lTextColumns = Enumerable.Range(0, 1280).Where(x => Enumerable.Range(680, 40).Any(y => h.Pixel(lFrame, x, y).R > 200)).ToArray();
+            return lTextColumns.Last() - lTextColumns.First() + 1;
+        }
+
+        static void AssertCredit(GameHarness h, string credit)
+        {
+            Assert.InRange(CreditWidth(h) - h.mGame.mRenderObjects.mFont.MeasureString(credit).X, -10, 10);
         }
 
         [Fact]
@@ -24,7 +30,7 @@ namespace BasicXNAProject.Tests
             {
                 h.Press(Keys.A);
                 h.AdvanceUntil(() => h.Scene("mCurrentSoundScape") == "EffectTypeSeaside", 3);
-                Color[] lFirstCredit = Credit(h);
+                AssertCredit(h, "'Antalya' - Mark R. Fenwood");
 
                 for (int lChange = 1; lChange <= 6; lChange++)
                 {
@@ -38,14 +44,13 @@ namespace BasicXNAProject.Tests
                     Assert.InRange(lFade, 1.95f, 2.1f);
                     Assert.Equal(lChange % 6, h.Get<int>("mPictureIndex"));
 
-                    // The credit follows the picture: the second differs from the first, and after
-                    // the wrap the first is back.
+                    // The credit follows the picture.
                     if (lChange == 1)
                     {
-                        Assert.NotEqual(lFirstCredit, Credit(h));
+                        AssertCredit(h, "'Apella Beach at Karpathos' - Lunaro");
                     }
                 }
-                Assert.Equal(lFirstCredit, Credit(h));
+                AssertCredit(h, "'Antalya' - Mark R. Fenwood");
             });
         }
     }
