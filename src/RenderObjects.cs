@@ -105,13 +105,14 @@ namespace BasicXNAProject
             mLoadingThread = new Thread(LoadSequence);
             mLoadingThread.Start();
 
-            // Aborts the loader if the game exits while loading is still running; LoadSequence
-            // sets mLoadingThread to null when it finishes, so a completed load is not aborted.
+            // If the game exits while loading is still running, the loader (which cannot be
+            // aborted on .NET) is made a background thread, so the process ends without it;
+            // LoadSequence sets mLoadingThread to null when it finishes.
             mGame.Exiting += (sender, e) =>
             {
                 if (mLoadingThread != null)
                 {
-                    mLoadingThread.Abort();
+                    mLoadingThread.IsBackground = true;
                 }
             };
         }

@@ -109,13 +109,21 @@ namespace BasicXNAProject.Tests
             while (!Get<bool>(mGame, "mLoadContentComplete"))
             {
                 Assert.True(lWatch.Elapsed.TotalSeconds < 30, "loading did not finish");
-                sRunUIThreadQueue.Invoke(null, null);
-                Thread.Sleep(1);
+                RunUIThreadQueue();
             }
 
             mMenu = Get<Menu>(mGame, "mMenu");
             mGrab = new FrameGrab(mGame);
             mGame.Components.Add(mGrab);
+        }
+
+        /// <summary>
+        /// Runs the graphics calls that other threads have queued for the UI thread.
+        /// </summary>
+        public static void RunUIThreadQueue()
+        {
+            sRunUIThreadQueue.Invoke(null, null);
+            Thread.Sleep(1);
         }
 
         public static T Get<T>(object target, string field)
@@ -211,7 +219,12 @@ namespace BasicXNAProject.Tests
 
         public void Dispose()
         {
-            mGame.Dispose();
+            End(mGame);
+        }
+
+        public static void End(Game game)
+        {
+            game.Dispose();
             SetKeys();
             // Disposing a game shuts OpenAL down but leaves it marked initialised, so that the
             // next game in this process would get no sound.

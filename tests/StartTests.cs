@@ -34,5 +34,34 @@ namespace BasicXNAProject.Tests
                 Assert.NotNull(lObjects.mEffectRipple.Parameters["xNormalTexture"]);
             });
         }
+
+        [Fact]
+        public void ExitingWhileLoadingLetsTheProgramEndWithoutTheLoader()
+        {
+            GameThread.Run(() =>
+            {
+                Game1 lGame = new Game1();
+                try
+                {
+                    lGame.RunOneFrame();
+                    Thread lLoader = GameHarness.Get<Thread>(lGame.mRenderObjects, "mLoadingThread");
+                    Assert.False(lLoader.IsBackground);
+
+                    lGame.Exit();
+                    lGame.Tick();
+                    Assert.True(lLoader.IsBackground);
+
+                    // Lets this load finish, so that no queued graphics call outlives the game.
+                    while (lLoader.IsAlive)
+                    {
+                        GameHarness.RunUIThreadQueue();
+                    }
+                }
+                finally
+                {
+                    GameHarness.End(lGame);
+                }
+            });
+        }
     }
 }
