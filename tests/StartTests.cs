@@ -1,7 +1,5 @@
 using System.Reflection;
 using System.Threading;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 namespace BasicXNAProject.Tests
