@@ -212,6 +212,16 @@ namespace BasicXNAProject.Tests
             return frame[y * mGame.GraphicsDevice.PresentationParameters.BackBufferWidth + x];
         }
 
+        /// <summary>
+        /// The top-left texel; the placeholder pictures and buttons are one flat colour.
+        /// </summary>
+        public static Color FirstTexel(Texture2D texture)
+        {
+            Color[] lTexels = new Color[texture.Width * texture.Height];
+            texture.GetData(lTexels);
+            return lTexels[0];
+        }
+
         public static void AssertColor(Color expected, Color actual)
         {
             Assert.True(Math.Abs(expected.R - actual.R) <= 2 && Math.Abs(expected.G - actual.G) <= 2 && Math.Abs(expected.B - actual.B) <= 2, "expected " + expected + " but drew " + actual);

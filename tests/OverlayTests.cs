@@ -25,15 +25,13 @@ namespace BasicXNAProject.Tests
                 h.Advance(0.6f);
                 Assert.Equal(0.0f, h.Get<float>("mButtonInfoTimer"));
                 // Faded out, the A button square is gone from the frame.
-                Color[] lButton = new Color[h.mGame.mRenderObjects.mXboxButtonA.Width * h.mGame.mRenderObjects.mXboxButtonA.Height];
-                h.mGame.mRenderObjects.mXboxButtonA.GetData(lButton);
                 GameHarness.AssertColor(Color.Black, h.Pixel(h.Capture(), 640, 484));
 
                 h.Press(Keys.Space);
                 Assert.True(h.Get<bool>("mButtonInfoActive"));
                 h.Advance(1.0f);
                 Assert.Equal(1.0f, h.Get<float>("mButtonInfoTimer"));
-                GameHarness.AssertColor(lButton[0], h.Pixel(h.Capture(), 640, 484));
+                GameHarness.AssertColor(GameHarness.FirstTexel(h.mGame.mRenderObjects.mXboxButtonA), h.Pixel(h.Capture(), 640, 484));
             });
         }
     }

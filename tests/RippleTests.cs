@@ -15,22 +15,19 @@ namespace BasicXNAProject.Tests
                 h.Press(Keys.Space);
                 h.Press(Keys.S);
                 h.Advance(4.5f);
-                Color[] lPicture = new Color[h.mGame.mRenderObjects.mStorm1.Width * h.mGame.mRenderObjects.mStorm1.Height];
-                h.mGame.mRenderObjects.mStorm1.GetData(lPicture);
+                Color lPicture = GameHarness.FirstTexel(h.mGame.mRenderObjects.mStorm1);
 
                 // The ripple reads the flat normal that ApplyPostProcess clears its target to.
                 Effect lRipple = h.mGame.mRenderObjects.mEffectRipple;
                 Color[] lFrame = h.Capture();
-                GameHarness.AssertColor(lPicture[0], h.Pixel(lFrame, 640, 300));
+                GameHarness.AssertColor(lPicture, h.Pixel(lFrame, 640, 300));
                 Texture2D lNormals = lRipple.Parameters["xNormalTexture"].GetValueTexture2D();
                 Assert.Same(h.Get<RenderTarget2D>("mRippleNormalTarget"), lNormals);
-                Color[] lNormal = new Color[lNormals.Width * lNormals.Height];
-                lNormals.GetData(lNormal);
-                GameHarness.AssertColor(new Color(128, 128, 255), lNormal[0]);
+                GameHarness.AssertColor(new Color(128, 128, 255), GameHarness.FirstTexel(lNormals));
 
                 // Without the effect the pass is skipped and the frame is shown as drawn.
                 h.mGame.mRenderObjects.mEffectRipple = null;
-                GameHarness.AssertColor(lPicture[0], h.Pixel(h.Capture(), 640, 300));
+                GameHarness.AssertColor(lPicture, h.Pixel(h.Capture(), 640, 300));
             });
         }
     }

@@ -42,10 +42,7 @@ namespace BasicXNAProject.Tests
 
                     // Once faded back in, the scene's first picture fills the frame.
                     h.Advance(2.0f);
-                    Texture2D lPicture = (Texture2D)lScene[4];
-                    Color[] lTexel = new Color[lPicture.Width * lPicture.Height];
-                    lPicture.GetData(lTexel);
-                    GameHarness.AssertColor(lTexel[0], h.Pixel(h.Capture(), 100, 100));
+                    GameHarness.AssertColor(GameHarness.FirstTexel((Texture2D)lScene[4]), h.Pixel(h.Capture(), 100, 100));
 
                     // The running scene's key starts no new fade.
                     h.Press((Keys)lScene[0]);
