@@ -86,7 +86,8 @@ namespace BasicXNAProject
             // relative to the working directory, hence the explicit Content prefix.
             mSpriteSheet = mGame.Content.Load<Texture2D>( mFolderName + "//SpriteSheet" );
 
-            XmlTextReader reader = new XmlTextReader( "Content//" + mFolderName + "//Animdata.xml");
+            // Disposed when Load returns or throws, which closes the file.
+            using XmlTextReader reader = new XmlTextReader( "Content//" + mFolderName + "//Animdata.xml");
             // With the resolver set to null, no external DTDs or entities are fetched while
             // reading.
             reader.XmlResolver = null;

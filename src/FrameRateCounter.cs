@@ -45,6 +45,7 @@ public class FrameRateCounter : DrawableGameComponent
     /// </summary>
     protected override void UnloadContent()
     {
+        spriteBatch.Dispose();
         content.Unload();
     }
 

@@ -241,8 +241,8 @@ namespace BasicXNAProject
 
         /// <summary>
         /// Fade-to-black callback that moves to the next picture and picks a new zoom anchor and
-        /// speed. Random.Next(10, 15) gives 10 to 14 pixels per second. Every scene wraps after
-        /// index 5, so the index always stays within the six pictures drawn.
+        /// speed. Random.Next(10, 15) gives 10 to 14 pixels per second. Every scene, and no scene,
+        /// wraps after index 5, so the index always stays within the six pictures drawn.
         /// </summary>
         void ChangePicture()
         {
@@ -279,6 +279,7 @@ namespace BasicXNAProject
                     break;
 
                 case EffectType.EffectTypeCountryside:
+                case EffectType.EffectTypeNone:
                     {
                         if (mPictureIndex > 5)
                         {

@@ -110,9 +110,11 @@ namespace BasicXNAProject
             // LoadSequence sets mLoadingThread to null when it finishes.
             mGame.Exiting += (sender, e) =>
             {
-                if (mLoadingThread != null)
+                // Read once, since the loader may clear the field between the check and the call.
+                Thread lLoadingThread = mLoadingThread;
+                if (lLoadingThread != null)
                 {
-                    mLoadingThread.IsBackground = true;
+                    lLoadingThread.IsBackground = true;
                 }
             };
         }
@@ -161,8 +163,8 @@ namespace BasicXNAProject
             LoadEffects();
             LoadFonts();
             mGame.LoadContentComplete();
-            // Cleared before the timer is disposed so that the Exiting handler no longer tries to
-            // abort a thread that has finished.
+            // Cleared before the timer is disposed so that the Exiting handler no longer changes a
+            // thread that has finished.
             mLoadingThread = null;
             timer.Dispose();
             tmpTimer.tmr.Dispose();
