@@ -954,7 +954,7 @@ namespace BasicXNAProject
         /// </summary>
         public float VectorToAngle(Vector2 vector)
         {
-            return (float)System.Math.Atan2((double)vector.Y, (double)vector.X);
+            return (float)System.Math.Atan2(vector.Y, vector.X);
         }
 
         public delegate void SetFloatValue(float value);

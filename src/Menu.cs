@@ -452,17 +452,17 @@ namespace BasicXNAProject
             int space = mGame.mGraphics.PreferredBackBufferHeight / 9;
 
             // The top bar slides down from above the screen as activeFraction goes from 0 to 1.
-            Rectangle r = new Rectangle( 0, -overlayHeight + (int)( (float)overlayHeight * activeFraction ), mGame.mGraphics.PreferredBackBufferWidth, overlayHeight );
+            Rectangle r = new Rectangle( 0, -overlayHeight + (int)( overlayHeight * activeFraction ), mGame.mGraphics.PreferredBackBufferWidth, overlayHeight );
             mGame.mSpriteBatch.Draw( mOverlayTexture, r, Color.Black );
 
             if ( mGameTipActive )
             {
                 Color c = Color.Black;
-                c.A = (byte)( 127 );
+                c.A = 127;
 
                 // Half-transparent tip band that slides up from the bottom with its top at height
                 // minus overlayHeight. Its height of overlayHeight minus space is 40 at 720 high.
-                Rectangle r2 = new Rectangle( 0,overlayHeight - (int)( (float)overlayHeight * activeFraction ) + mGame.mGraphics.PreferredBackBufferHeight - overlayHeight, mGame.mGraphics.PreferredBackBufferWidth , overlayHeight - space );
+                Rectangle r2 = new Rectangle( 0,overlayHeight - (int)( overlayHeight * activeFraction ) + mGame.mGraphics.PreferredBackBufferHeight - overlayHeight, mGame.mGraphics.PreferredBackBufferWidth , overlayHeight - space );
                 mGame.mSpriteBatch.Draw( mOverlayTexture, r2, c );
 
                 Color c2 = Color.White;
@@ -483,10 +483,10 @@ namespace BasicXNAProject
         {
             if ( !mHorizontalSelect )
             {
-                int x = (int)( mGame.mGraphics.PreferredBackBufferWidth / 2 );
+                int x = mGame.mGraphics.PreferredBackBufferWidth / 2;
                 // Integer division centers the stack around mid screen. Three items at spacing 70
                 // start 70 pixels above center, and the title sits 70 above the first item.
-                int y = (int)( mYOffset + mGame.mGraphics.PreferredBackBufferHeight / 2 - maMenuItems.Count / 2 * mItemSpacing );
+                int y = mYOffset + mGame.mGraphics.PreferredBackBufferHeight / 2 - maMenuItems.Count / 2 * mItemSpacing;
 
                 mTitlePosition = new Vector2( x, y - 70 );
 
@@ -498,10 +498,10 @@ namespace BasicXNAProject
             }
             else
             {
-                int xStart = (int)( mGame.mGraphics.PreferredBackBufferWidth / 2 - ( maMenuItems.Count / 2 ) * mItemSpacing );
+                int xStart = mGame.mGraphics.PreferredBackBufferWidth / 2 - ( maMenuItems.Count / 2 ) * mItemSpacing;
                 // The horizontal row sits at the top of the bottom sixth of the screen, shifted by
                 // mYOffset.
-                int yStart = (int)( mYOffset + mGame.mGraphics.PreferredBackBufferHeight - mGame.mGraphics.PreferredBackBufferHeight / 6 );
+                int yStart = mYOffset + mGame.mGraphics.PreferredBackBufferHeight - mGame.mGraphics.PreferredBackBufferHeight / 6;
 
                 mTitlePosition = new Vector2( xStart, yStart - 70 );
 

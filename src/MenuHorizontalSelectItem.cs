@@ -48,14 +48,14 @@ namespace BasicXNAProject
                     }
                     else
                     {
-                        mCurrentOptionIndex = (int)(mNumOptions - 1);
+                        mCurrentOptionIndex = mNumOptions - 1;
                     }
                 }
                 if (mCurrentOptionIndex < 0)
                 {
                     if (mWrapValues)
                     {
-                        mCurrentOptionIndex = (int)(mNumOptions - 1);
+                        mCurrentOptionIndex = mNumOptions - 1;
                     }
                     else
                     {

@@ -105,7 +105,7 @@ namespace BasicXNAProject
             {
                 tmpColor = Color.White;
             }
-            tmpColor.A = (byte)((float)255 * alphaFraction);
+            tmpColor.A = (byte)(255.0f * alphaFraction);
             if (mSelected)
             {
                 mGame.DrawStringWithShadow(mGame.mRenderObjects.mFont, mPosition, mTitle, tmpColor, mFontScale);

@@ -49,7 +49,7 @@ namespace BasicXNAProject
             {
                 tmpColor = Color.Red;
             }
-            tmpColor.A = (byte)((float)255 * alphaFraction);
+            tmpColor.A = (byte)(255.0f * alphaFraction);
 
             // This indexes mValidChoices directly, so addChoices must add at least one value
             // before the item is drawn.

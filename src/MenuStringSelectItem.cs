@@ -41,7 +41,7 @@ namespace BasicXNAProject
             {
                 tmpColor = Color.Red;
             }
-            tmpColor.A = (byte)((float)255 * alphaFraction);
+            tmpColor.A = (byte)(255.0f * alphaFraction);
 
             if (mCurrentOptionIndex == 0)
             {
