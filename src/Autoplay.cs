@@ -70,7 +70,7 @@ namespace BasicXNAProject
                 mEffectInstance.Apply3D(mListener, mEmitter);
                 mEffectInstance.Play();
             }
-            catch (Exception error)
+            catch (Exception)
             { 
                 //having issues with simultaneous sound output
                 //inconsistent sample rate

@@ -58,8 +58,7 @@ namespace BasicXNAProject
 
             // Guide.IsTrialMode, the Marketplace and the message box used in Update all need the
             // gamer services component registered with the game.
-            GamerServicesComponent gamerServices = new GamerServicesComponent(this);
-            this.Components.Add(gamerServices);
+            this.Components.Add(new GamerServicesComponent(this));
             System.Console.Out.WriteLine("Initialising gamer services");
 
             mRand = new Random();
@@ -945,7 +944,7 @@ namespace BasicXNAProject
             Vector2 lStringMiddle = lFont.MeasureString(lString) / 2.0f;
 
             mSpriteBatch.DrawString(lFont, lString, lPos + new Vector2(lrScale * 2.0f), new Color((byte)0, (byte)0, (byte)0, (byte)(lCol.A / 2)), 0.0f, lStringMiddle, lrScale, SpriteEffects.None, 0.5f); // Shadow
-            mSpriteBatch.DrawString(lFont, lString, lPos + new Vector2(0.0f), lCol, 0.0f, lStringMiddle, lrScale, SpriteEffects.None, 0.5f); // Actual Text
+            mSpriteBatch.DrawString(lFont, lString, lPos, lCol, 0.0f, lStringMiddle, lrScale, SpriteEffects.None, 0.5f); // Actual Text
         }
 
         /// <summary>

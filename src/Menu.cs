@@ -464,11 +464,6 @@ namespace BasicXNAProject
                 // minus overlayHeight. Its height of overlayHeight minus space is 40 at 720 high.
                 Rectangle r2 = new Rectangle( 0,overlayHeight - (int)( overlayHeight * activeFraction ) + mGame.mGraphics.PreferredBackBufferHeight - overlayHeight, mGame.mGraphics.PreferredBackBufferWidth , overlayHeight - space );
                 mGame.mSpriteBatch.Draw( mOverlayTexture, r2, c );
-
-                Color c2 = Color.White;
-                c2.A = (byte)( 255.0f * activeFraction );
-
-                Vector2 tipPosition = new Vector2( mCurrentTipXCoord, 25 + mGame.mGraphics.PreferredBackBufferHeight - overlayHeight + space - (int)( space * activeFraction ) );
             }
 
             // The bottom bar slides up from below the screen and ends flush with the bottom edge.
